@@ -10,6 +10,7 @@ public class DownedPlayerTool : Tool {
 	/// </summary>
 	protected override void Start()
 	{
+		base.Start();
 		playerDeathTimer = 10f;
 		
 		owner = GetComponentInParent<Player>();

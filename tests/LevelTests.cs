@@ -190,7 +190,9 @@ public class LevelTests {
 		Scene.Run(1, KeyCode.X);
 		Assert.Same(downed.downedPlayer, rescuer.heldTool);
 		Scene.Run(600);
-		Scene.Place(rescuer, 10.5f);
+		Scene.Run(1, KeyCode.X);
+		Assert.Equal(Scenes.PlayerLayer, downed.gameObject.layer);
+		Scene.Place(downed, 10.5f);
 		Scene.Run(2);
 		Assert.False(downed.downed);
 		Assert.Equal(100, downed.health);

@@ -27,8 +27,13 @@ namespace UnityEngine {
 			}
 		}
 
+		// The object itself, or the object a component sits on.
+		static GameObject OwnerOf(Object obj) {
+			return obj as GameObject ?? ((Component)obj).gameObject;
+		}
+
 		public static void DontDestroyOnLoad(Object obj) {
-			(obj as GameObject ?? ((Component)obj).gameObject).keep = true;
+			OwnerOf(obj).keep = true;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object {
@@ -41,7 +46,7 @@ namespace UnityEngine {
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			var copy = Instantiate(original);
-			var transform = (copy as GameObject ?? ((Component)copy).gameObject).transform;
+			var transform = OwnerOf(copy).transform;
 			transform.position = position;
 			transform.rotation = rotation;
 			return copy;
@@ -50,7 +55,7 @@ namespace UnityEngine {
 		// Copies the GameObject with a member-wise copy of each component; of a component, returns
 		// the copy's component of that type.
 		public static Object Instantiate(Object original) {
-			var source = original as GameObject ?? ((Component)original).gameObject;
+			var source = OwnerOf(original);
 			var go = new GameObject(source.name) { layer = source.layer, tag = source.tag };
 			go.transform.position = source.transform.position;
 			go.transform.rotation = source.transform.rotation;
