@@ -75,11 +75,9 @@ public class LevelTests {
 
 	[Fact]
 	public void TheAxeDamagesKnocksBackAndCoolsDown() {
-		Scene.Level();
+		Scene.Holding<Tool>("Axe");
 		var player = Scene.Player(1);
 		var table = Scene.Find<RoomObject>("Table");
-		Scene.Run(1);
-		Scene.Find<Tool>("Axe").SetPickedUp(player);
 		Scene.Place(player, -3.4f);
 		Scene.Run(3, KeyCode.C);
 		Assert.Equal(10, table.health);
@@ -89,11 +87,9 @@ public class LevelTests {
 
 	[Fact]
 	public void HoseDropsPutOutABurningObjectAndLeaveSteam() {
-		Scene.Level();
+		Scene.Holding<Tool>("Hose");
 		var player = Scene.Player(1);
 		var table = Scene.Find<RoomObject>("Table");
-		Scene.Run(1);
-		Scene.Find<Tool>("Hose").SetPickedUp(player);
 		Scene.Place(player, -3.4f);
 		Scene.Run(10, KeyCode.C);
 		Scene.Run(5);
@@ -103,12 +99,9 @@ public class LevelTests {
 
 	[Fact]
 	public void OxygenInflatesASphereThatHealsRevivesDeflatesAndDiesWithTheTool() {
-		Scene.Level();
+		var oxygen = Scene.Holding<OxygenTool>("Oxygen Tank");
 		var player = Scene.Player(1);
 		var downed = Scene.Player(2);
-		var oxygen = Scene.Find<OxygenTool>("Oxygen Tank");
-		Scene.Run(1);
-		oxygen.SetPickedUp(player);
 		player.health = 50;
 		downed.Damage(200);
 		Scene.Run(5, KeyCode.C);
@@ -127,12 +120,9 @@ public class LevelTests {
 
 	[Fact]
 	public void AToolWearsOutOnItsLastUseAndIsThrownBrokenAndDestroyed() {
-		Scene.Level();
+		var hose = Scene.Holding<HoseTool>("Hose");
 		var player = Scene.Player(1);
-		var hose = Scene.Find<HoseTool>("Hose");
 		hose.durability = 3;
-		Scene.Run(1);
-		hose.SetPickedUp(player);
 		Scene.Run(2, KeyCode.C);
 		Assert.False(hose.isBroken);
 		Scene.Run(1, KeyCode.C);

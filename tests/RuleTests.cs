@@ -103,12 +103,9 @@ public class RuleTests {
 
 	[Fact]
 	public void AnAxeWithoutDurabilityNeverWearsOutAndCoolsDownOnlyAfterAHit() {
-		Scene.Level();
+		var axe = Scene.Holding<Tool>("Axe");
 		var player = Scene.Player(1);
-		var axe = Scene.Find<Tool>("Axe");
 		var table = Scene.Find<RoomObject>("Table");
-		Scene.Run(1);
-		axe.SetPickedUp(player);
 		Scene.Place(player, -2);
 		Scene.Run(50, KeyCode.C);
 		Assert.False(axe.isBroken);

@@ -46,6 +46,17 @@ static class Scene {
 		Run(1, KeyCode.Return);
 	}
 
+	/// <summary>
+	/// The fire level, started, with the named tool in player 1's hands.
+	/// </summary>
+	public static T Holding<T>(string name) where T : Tool {
+		Level();
+		Run(1);
+		var tool = Find<T>(name);
+		tool.SetPickedUp(Player(1));
+		return tool;
+	}
+
 	public static T Find<T>(string name) where T : Component {
 		return Object.FindObjectsOfType<T>().First(c => c.name == name);
 	}

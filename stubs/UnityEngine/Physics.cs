@@ -104,11 +104,12 @@ namespace UnityEngine {
 			}
 
 			var colliders = Engine.All<Collider>().ToList();
+			var bodies = colliders.Select(c => c.GetComponent<Rigidbody>()).ToList();
 			var touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody bodyA = a.GetComponent<Rigidbody>(), bodyB = b.GetComponent<Rigidbody>();
+					Rigidbody bodyA = bodies[i], bodyB = bodies[j];
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!a.Live || !b.Live || bodyA == null && bodyB == null || ignored.Contains((a, b)) || !Overlaps(a.bounds, b.bounds)
 						|| !trigger && !Moving(bodyA) && !Moving(bodyB)) {
@@ -133,9 +134,10 @@ namespace UnityEngine {
 
 			// Bodies are pushed out of static colliders along the shallower axis and lose the
 			// velocity into them.
-			foreach (var a in colliders.Where(c => c.Live && !c.isTrigger && Moving(c.GetComponent<Rigidbody>()))) {
-				var body = a.GetComponent<Rigidbody>();
-				foreach (var wall in colliders.Where(c => c.Live && !c.isTrigger && c.GetComponent<Rigidbody>() == null && !ignored.Contains((a, c)))) {
+			var solid = colliders.Select((c, i) => (collider: c, body: bodies[i])).Where(c => c.collider.Live && !c.collider.isTrigger).ToList();
+			var walls = solid.Where(c => c.body == null).Select(c => c.collider).ToList();
+			foreach (var (a, body) in solid.Where(c => Moving(c.body))) {
+				foreach (var wall in walls.Where(w => !ignored.Contains((a, w)))) {
 					Bounds mine = a.bounds, other = wall.bounds;
 					if (!Overlaps(mine, other)) {
 						continue;
