@@ -74,7 +74,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void TheAxeDamagesKnocksBackAndCoolsDown() {
+	public void TheAxeDamagesKnocksBackCoolsDownAndDestroys() {
 		Scene.Holding<Tool>("Axe");
 		var player = Scene.Player(1);
 		var table = Scene.Find<RoomObject>("Table");
@@ -83,6 +83,10 @@ public class LevelTests {
 		Assert.Equal(10, table.health);
 		Assert.True(table.GetComponent<Rigidbody>().velocity.x < 0);
 		Assert.Equal("Highlighted", table.GetComponent<Renderer>().material.name);
+		Scene.Run(60);
+		Scene.Place(table, -5);
+		Scene.Run(3, KeyCode.C);
+		Assert.True(table == null);
 	}
 
 	[Fact]

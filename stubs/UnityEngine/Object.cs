@@ -130,9 +130,11 @@ namespace UnityEngine {
 			return c;
 		}
 
+		// As in Unity, an object destroyed this frame still hands out its components until the
+		// frame ends; a component destroyed on its own is skipped at once.
 		public T GetComponent<T>() {
 			foreach (var c in components) {
-				if (!c.destroyed && c is T found) {
+				if ((!c.destroyed || destroyed) && c is T found) {
 					return found;
 				}
 			}
