@@ -109,6 +109,8 @@ public class Damagable : MonoBehaviour {
 		// zero.
 		var healthRect = new Rect(insideRect.xMin, insideRect.yMin, insideRect.width * Mathf.Clamp01(healthPercentage), insideRect.height);
 
+		GUI.color = Color.white;
+
 		GUI.DrawTexture (borderRect, whiteTexture);
 
 		GUI.color = Color.black;

@@ -20,15 +20,14 @@ public class OxygenTool : Tool {
 			HealingSphere.transform.position = transform.position;
 			// Shrinks at half the inflation rate, so using the tool every frame grows the sphere
 			// net while idling deflates it; Clamp keeps it between 0 and maxRadius.
-			HealingSphere.healingRadius -= Time.fixedDeltaTime * inflationRate * .5f;
+			HealingSphere.healingRadius -= Time.deltaTime * inflationRate * .5f;
 			HealingSphere.healingRadius = Mathf.Clamp(HealingSphere.healingRadius, 0, HealingSphere.maxRadius);
 		}
 	}
 
 	public override void Use() {
-		// Both growth and shrink scale by the fixed timestep, not frame time, so the rate depends
-		// on frame rate.
-		HealingSphere.healingRadius += Time.fixedDeltaTime * inflationRate;
+		// Both growth and shrink scale by the frame time, so the rate holds at any frame rate.
+		HealingSphere.healingRadius += Time.deltaTime * inflationRate;
 		HealingSphere.healingRadius = Mathf.Clamp(HealingSphere.healingRadius, 0, HealingSphere.maxRadius);
 		base.Use();
 	}

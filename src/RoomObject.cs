@@ -46,9 +46,8 @@ public class RoomObject : MonoBehaviour {
 		// Flames show only above 20% of the mass; with mass 1, fire must exceed 0.2.
 		firePS.enableEmission = fire/flamableMass > .2f;
 		fireGameObject.transform.position = transform.position;
-		// This scales fire against a fixed 100, not against the mass. Fire 1 gives 50 + 200*0.01 =
-		// 52.
-		firePS.emissionRate = Mathf.Lerp(minFireSize, maxFireSize, fire/100);
+		// This scales fire against the mass. With mass 1, fire 1 gives the full 250.
+		firePS.emissionRate = Mathf.Lerp(minFireSize, maxFireSize, fire/flamableMass);
 
 		// The flash is counted in frames, not seconds.
 		if (flashTimer > 0) {
@@ -91,6 +90,7 @@ public class RoomObject : MonoBehaviour {
 	public void Die() {
 		fire = 0;
 		firePS.emissionRate = 0;
+		Destroy(fireGameObject);
 		room.roomObjects.Remove(gameObject);
 		Destroy(gameObject);
 	}
