@@ -131,7 +131,7 @@ namespace UnityEngine {
 		}
 
 		// As in Unity, an object destroyed this frame still hands out its components until the
-		// frame ends; a component destroyed on its own is skipped at once.
+		// frame ends; a component destroyed on its own is skipped while its object lives.
 		public T GetComponent<T>() {
 			foreach (var c in components) {
 				if ((!c.destroyed || destroyed) && c is T found) {
