@@ -128,9 +128,9 @@ public class Damagable : MonoBehaviour {
 		GUI.DrawTexture (insideRect, whiteTexture);
 	}
 
-	internal void Heal(float p)
+	internal void Heal(float amount)
 	{
-		health += p;
+		health += amount;
 		health = Mathf.Clamp(health, 0, 100);
 	}
 }

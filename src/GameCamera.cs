@@ -132,11 +132,11 @@ public class GameCamera : MonoBehaviour {
 			applicableGameObjects.Max(p => p.transform.position.z)
 			);
 		
-		float distanceSquared = (min - max).magnitude;
+		float distance = (min - max).magnitude;
 		
 		// Spread across the bounding box diagonal; InverseLerp clamps, so 3 or less gives 0 and 20
 		// or more gives 1.
-		var fractionDistance = Mathf.InverseLerp(minDistanceBetweenPlayers, maxDistanceBetweenPlayers, distanceSquared);
+		var fractionDistance = Mathf.InverseLerp(minDistanceBetweenPlayers, maxDistanceBetweenPlayers, distance);
 		
 		float forcedZValue = Mathf.Lerp(minDistanceFromWorld, maxDistanceFromWorld, fractionDistance);
 		

@@ -37,20 +37,20 @@ public class HealingSphere : MonoBehaviour {
 		
 		foreach (var col in colliders) {
 			
-			var dmgble = col.GetComponent<Damagable>();
-			if (dmgble != null)
+			var damagable = col.GetComponent<Damagable>();
+			if (damagable != null)
 			{
 				//heal
-				var player = dmgble as Player;
+				var player = damagable as Player;
 				// Downed players are revived instead of healed; nothing at zero health or below is
 				// healed.
 				if(player != null && player.downed)
 				{
 					player.downedPlayer.Revive();
 				}
-				else if (dmgble.health > 0)
+				else if (damagable.health > 0)
 				{
-					dmgble.Heal(healRate);
+					damagable.Heal(healRate);
 				}
 			}
 		}

@@ -82,12 +82,12 @@ public class Room : MonoBehaviour {
 		smokePS = smoke.GetComponent<ParticleSystem>();
 		smoke.transform.localScale = MathHelper.SetX(smoke.transform.localScale, transform.localScale.x);
 
-		smokeL  = (GameObject)Instantiate(
+		smokeLight  = (GameObject)Instantiate(
 			Resources.Load("ParticleEffects/SquareSmokeLight"),
 			transform.position + Vector3.down * transform.localScale.y/4, 
 			Quaternion.Euler(new Vector3(270, 0, 0)));
-		smokeLPS = smokeL.GetComponent<ParticleSystem>();
-		smokeL.transform.localScale = MathHelper.SetX(smokeL.transform.localScale, transform.localScale.x);
+		smokeLightPS = smokeLight.GetComponent<ParticleSystem>();
+		smokeLight.transform.localScale = MathHelper.SetX(smokeLight.transform.localScale, transform.localScale.x);
 
 
 		ashes  = (GameObject)Instantiate(
@@ -99,8 +99,8 @@ public class Room : MonoBehaviour {
 	}
 
 
-	GameObject smokeL;
-	ParticleSystem smokeLPS;
+	GameObject smokeLight;
+	ParticleSystem smokeLightPS;
 
 	// Update is called once per frame
 	void Update () {
@@ -114,7 +114,7 @@ public class Room : MonoBehaviour {
 			floorFirePS.enableEmission = false;
 			roofFirePS.enableEmission = false;
 			smokePS.enableEmission = false;
-			smokeLPS.enableEmission = false;
+			smokeLightPS.enableEmission = false;
 			ashesPS.emissionRate = 5 + 50 * FirePercent;
 
 		} else if (Fire < playerKillThreshold) {
@@ -128,15 +128,15 @@ public class Room : MonoBehaviour {
 			ashesPS.enableEmission = false;
 			floorFirePS.emissionRate = floorFireLowEmissionRate + (floorFireHighEmissionRate - floorFireLowEmissionRate) * percent;
 			smokePS.enableEmission = false;
-			smokeLPS.enableEmission = true;
-			smokeLPS.emissionRate = 50 * FirePercent;
+			smokeLightPS.enableEmission = true;
+			smokeLightPS.emissionRate = 50 * FirePercent;
 
 		} else {
 			lightColor = dangerColor;
 
 			floorFirePS.enableEmission = true;
 			roofFirePS.enableEmission = true;
-			smokeLPS.enableEmission = false;
+			smokeLightPS.enableEmission = false;
 			ashesPS.enableEmission = false;
 
 			smokePS.enableEmission = true;
@@ -233,9 +233,9 @@ public class Room : MonoBehaviour {
 	}
 
 	void ExtinguishAll() {
-		foreach(var v in roomObjects) {
+		foreach(var roomObject in roomObjects) {
 			// The amount is far above any object's fire, so every object ends at zero.
-			v.GetComponent<RoomObject>().Extinguish(100000);
+			roomObject.GetComponent<RoomObject>().Extinguish(100000);
 		}
 		fire = 0;
 	}
@@ -250,7 +250,7 @@ public class Room : MonoBehaviour {
 		ashesPS.enableEmission = false;
 		floorFirePS.enableEmission = false;
 		roofFirePS.enableEmission = false;
-		smokeLPS.enableEmission = false;
+		smokeLightPS.enableEmission = false;
 		ashesPS.enableEmission = false;
 		smokePS.enableEmission = false;
 	}
