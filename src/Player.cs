@@ -43,7 +43,7 @@ public class Player : Damagable {
     /// <summary>
     /// Raycasts skip layers 2, 8, 9 and 10; layer 2 is Unity's Ignore Raycast layer.
     /// </summary>
-    static int IGNORE_RAYCAST_MASK = ~((1 << 2) | (1 << 8) | (1 << 9) | (1 << 10));
+    static int IGNORE_RAYCAST_MASK = ~((1 << 2) | (1 << GridSnap.InvisibleWallsLayer) | (1 << 9) | (1 << 10));
 
     InputDevice input = InputDevice.Null;
 

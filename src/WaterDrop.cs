@@ -42,5 +42,5 @@ public class WaterDrop : MonoBehaviour {
 	}	
 
 	//We do not extinguish if we hit these layers
-	private static int NOT_EXTINGUISH_ROOM_MASK = 13312;
+	private static int NOT_EXTINGUISH_ROOM_MASK = (1 << 10) | (1 << 12) | (1 << 13);
 }
